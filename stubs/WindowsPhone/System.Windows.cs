@@ -64,7 +64,6 @@ namespace System.Windows
 
     public enum MessageBoxButton
     {
-        OK,
         OKCancel
     }
 
@@ -82,8 +81,7 @@ namespace System.Windows
 
     public enum FlowDirection
     {
-        LeftToRight,
-        RightToLeft
+        LeftToRight
     }
 
     public class RoutedEventArgs : EventArgs
