@@ -87,6 +87,7 @@ namespace Timelapse
         {
             ShowDataList("fps");
             fpsList.ItemsSource = fpsHash.Keys;
+            fpsList.Tap -= new EventHandler<System.Windows.Input.GestureEventArgs>(fpsList_Tap);
             fpsList.Tap += new EventHandler<System.Windows.Input.GestureEventArgs>(fpsList_Tap);
         }
         #endregion
@@ -96,6 +97,7 @@ namespace Timelapse
         {
             ShowDataList("video");
             videoList.ItemsSource = videoHash.Keys;
+            videoList.Tap -= new EventHandler<System.Windows.Input.GestureEventArgs>(videoList_Tap);
             videoList.Tap += new EventHandler<System.Windows.Input.GestureEventArgs>(videoList_Tap);
         }
         #endregion Video Length Events
@@ -106,6 +108,7 @@ namespace Timelapse
         {
             ShowDataList("shutter");
             shutterList.ItemsSource = shutterHash.Keys;
+            shutterList.Tap -= new EventHandler<System.Windows.Input.GestureEventArgs>(shutterList_Tap);
             shutterList.Tap += new EventHandler<System.Windows.Input.GestureEventArgs>(shutterList_Tap);
         }
         #endregion Shutter Events
@@ -116,6 +119,7 @@ namespace Timelapse
         {
             ShowDataList("interval");
             intervalList.ItemsSource = intervalHash.Keys;
+            intervalList.Tap -= new EventHandler<System.Windows.Input.GestureEventArgs>(intervalList_Tap);
             intervalList.Tap += new EventHandler<System.Windows.Input.GestureEventArgs>(intervalList_Tap);
         }
         #endregion Interval Events
@@ -260,7 +264,9 @@ namespace Timelapse
             if (string.IsNullOrEmpty(results1.Text))
             {
                 //Loaded the Advert control of AdPub
+                AdpubControl.ErrorOccurred -= new EventHandler<Microsoft.Advertising.AdErrorEventArgs>(AdpubControl_ErrorOccurred);
                 AdpubControl.ErrorOccurred += new EventHandler<Microsoft.Advertising.AdErrorEventArgs>(AdpubControl_ErrorOccurred);
+                AdpubControl.AdRefreshed -= new EventHandler(AdpubControl_AdRefreshed);
                 AdpubControl.AdRefreshed += new EventHandler(AdpubControl_AdRefreshed);
 
                 //Set the shutter Sound once
@@ -381,7 +387,8 @@ namespace Timelapse
                     }
                     else
                     {
-                        dt.Change(0, timeinterval);
+                        // Only the last call counts, so it keeps the same one-second wait.
+                        dt.Change(1000, timeinterval);
                     }
                 }
             }
