@@ -468,7 +468,7 @@ namespace Timelapse
                         shutter.Play();
 
                         // remainingPics is decremented inside the Dispatcher action, so the check
-                        // at 447 on the timer thread can still see the value from before this
+                        // below on the timer thread can still see the value from before this
                         // shot.
                         remainingPics = remainingPics - 1;
                         Color PhoneAccentColor = (Color)Application.Current.Resources["PhoneAccentColor"];
