@@ -342,10 +342,10 @@ namespace Timelapse
         private void RunStopWatch()
         {
             #region Local Variables
-            int picIntervalLength = int.Parse(intervalHash[intervalValue].ToString());
+            int picIntervalLength = int.Parse(intervalHash[intervalValue]);
             // The photo count is fps times clip seconds, the same product used for the total on
             // the main page.
-            int TIME_LAPSE_LENGTH = int.Parse(fpsHash[fpsValue].ToString()) * int.Parse(videoHash[videoValue].ToString());
+            int TIME_LAPSE_LENGTH = int.Parse(fpsHash[fpsValue]) * int.Parse(videoHash[videoValue]);
             // Counts down once per shutter fire in dt_Tick. The run ends when it reaches zero.
             remainingPics = TIME_LAPSE_LENGTH;
             #endregion Local Variables
@@ -499,7 +499,7 @@ namespace Timelapse
 
                     // The countdown restarts at the full chosen interval, looked up again from its
                     // label.
-                    counter = int.Parse(intervalHash[intervalValue].ToString());
+                    counter = int.Parse(intervalHash[intervalValue]);
 
                     if (remainingPics == 0)
                     {
@@ -528,11 +528,11 @@ namespace Timelapse
             {
                 // Total photos are frame rate times clip length in seconds. For example, 24 fps
                 // for 5 seconds gives 120 photos.
-                long totPicCount = int.Parse(fpsHash[fpsValue].ToString()) * int.Parse(videoHash[videoValue].ToString());
+                long totPicCount = int.Parse(fpsHash[fpsValue]) * int.Parse(videoHash[videoValue]);
                 // Each photo takes its shutter time in milliseconds plus the interval converted
                 // from seconds to milliseconds. For example, 240 photos at a 3000 ms shutter and a
                 // 60 s interval give 240 × 63000 = 15,120,000 ms.
-                double calcTime = totPicCount * (double.Parse(shutterHash[shutterValue].ToString()) + double.Parse(intervalHash[intervalValue].ToString()) * 1000);
+                double calcTime = totPicCount * (double.Parse(shutterHash[shutterValue]) + double.Parse(intervalHash[intervalValue]) * 1000);
                 picTotalCaption.Text = totPicCount.ToString();
                 TimeSpan time = TimeSpan.FromMilliseconds(calcTime);
 
