@@ -453,7 +453,6 @@ namespace Timelapse
                 }
                 else
                 {
-                    TimeSpan actionTime = TimeSpan.FromTicks(DateTime.Now.Ticks - beforetime.Ticks);
                     Action action = new Action(() =>
                     {
                         // The shutter sound stays muted from construction and after abort, so it
