@@ -518,9 +518,9 @@ namespace Timelapse
         }
 
         #region Calculation of total
-        private void DoTheMath(bool val)
+        private void DoTheMath(bool showError)
         {
-            // The totals are computed only once all four pickers hold a value. With val true (a
+            // The totals are computed only once all four pickers hold a value. With showError true (a
             // start request), a missing value produces the error text, and ActionCode reads that
             // text as its go/no-go signal.
             if (!string.IsNullOrEmpty(fpsValue) && !string.IsNullOrEmpty(videoValue) && !string.IsNullOrEmpty(shutterValue) && !string.IsNullOrEmpty(intervalValue))
@@ -541,7 +541,7 @@ namespace Timelapse
             }
             else
             {
-                if (val)
+                if (showError)
                 {
                     results1.Text = "ERROR: Select all required inputs.";
                 }
