@@ -520,8 +520,8 @@ namespace Timelapse
         #region Calculation of total
         private void DoTheMath(bool showError)
         {
-            // The totals are computed only once all four pickers hold a value. With showError true (a
-            // start request), a missing value produces the error text, and ActionCode reads that
+            // The totals are computed only once all four pickers hold a value. With showError true
+            // (a start request), a missing value produces the error text, and ActionCode reads that
             // text as its go/no-go signal.
             if (!string.IsNullOrEmpty(fpsValue) && !string.IsNullOrEmpty(videoValue) && !string.IsNullOrEmpty(shutterValue) && !string.IsNullOrEmpty(intervalValue))
             {
